@@ -120,8 +120,8 @@ namespace ConsLib
                         Cns.CmdLnHelpOption helpOnError )
     {
       helpType = helpOnError;
-      // With a count of zero the array stays null; defining a flag or simple argument then throws
-      // on .Length instead of reporting an error.
+      // With a count of zero the array stays null; defining a flag or simple argument is then
+      // reported as more than it initialized.
       if ( numberOfFlagArgs>0 )
         fArgs = new CommandLineFlagArg[numberOfFlagArgs];
       if ( numberOfSimpleArgTypes>0 )
@@ -156,7 +156,7 @@ namespace ConsLib
                                bool mustHaveContent, bool onlyOneAllowed,
                                CommandLineFlagArg.flagArgFunc argHandler )
     {
-      if ( fArgDefCount >= fArgs.Length ) {
+      if ( fArgs==null || fArgDefCount >= fArgs.Length ) {
         Cns.ReportError( "The program tried to define more flag arguments than "
                          + "it initialized." );
         return false;
@@ -198,7 +198,7 @@ namespace ConsLib
     public bool DefineSimpleArg( bool isRequired, bool onlyOneAllowed, int oneBasedOrder,
                                  string contentDescription, CommandLineArg.cmdLineArgFunc argHandler )
     {
-      if ( sArgDefCount >= sArgs.Length ) {
+      if ( sArgs==null || sArgDefCount >= sArgs.Length ) {
         Cns.ReportError( "The program tried to define more simple arguments "
                          + "than it initialized." );
         return false;
@@ -240,8 +240,8 @@ namespace ConsLib
       for ( int x=0; x<args.Length; x++ )
       {
         int  argNumber = x+1;
-        // An empty argument string makes this index throw.
-        char firstChar = args[x][0];
+        // An empty argument has no first character and is parsed as a simple argument.
+        char firstChar = args[x].Length<1 ? '\0' : args[x][0];
 
         // Every argument is echoed to the console before it is parsed.
         Console.WriteLine("Argument #" + argNumber.ToString() + ": " + args[x]);
@@ -328,9 +328,9 @@ namespace ConsLib
     private int parseFlag( int x, string arg, string nextArg )
     {
       // When no flags are defined, the whole argument, dash included, is given to the
-      // simple-argument parser. If that succeeds, fArgs.Length below still throws.
-      if ( fArgs==null && !parseSimpleArg( arg ) )
-        return -1;
+      // simple-argument parser.
+      if ( fArgs==null )
+        return parseSimpleArg( arg ) ? x : -1;
 
       // Extract the text that follows the flag:
       string flag = null;
