@@ -102,7 +102,7 @@ namespace ConsLib
       // after one is added; "C:\cfg" and "a.xml" give "C:\cfg\a.xml".
       Cns.endPathWithBackslash( ref cfgFilePath );
 
-      string fileSpec = cfgFilePath + cfgFileName;
+      string fileSpec = cfgFileSpec = cfgFilePath + cfgFileName;
 
       if ( !File.Exists( fileSpec ) ) {
         Cns.ReportError( "Cannot find the specified XML configuration file ('" +
@@ -170,9 +170,8 @@ namespace ConsLib
       // backslash:
       Cns.endPathWithBackslash( ref newProvidedPath );
 
-      // Set a new local path (if null it'll be modified below when calculating
-      // the full path):
-      x.path = newProvidedPath;
+      // Set a new local path (if null the folder keeps the path it has):
+      if ( newProvidedPath != null ) x.path = newProvidedPath;
 
 
       // Determine whether the new relative/local path is rooted to
@@ -183,13 +182,15 @@ namespace ConsLib
 
         if ( r == null ) return false;
 
-        x.fullPath = r + newProvidedPath;
-      } else x.fullPath = newProvidedPath; // Should already end in a backslash.
+        x.fullPath = r + x.path;
+      } else x.fullPath = x.path; // Should already end in a backslash.
 
 
       // Save the new full path before beginning to use it to update any
       // sub-folder or folder-specifc-file definitions:
       string fullPath = x.fullPath;
+      x.exists  = fullPath!=null && Directory.Exists( fullPath );
+      x.lastMod = !x.exists ? DateTime.MinValue : Directory.GetLastWriteTimeUtc( fullPath );
 
 
       // Update any sub-folder definitions that point to this one as their root:
@@ -209,9 +210,9 @@ namespace ConsLib
           if ( fileList.Values[i].rootId == name ) {
             x         = fileList.Values[i];
             x.fullPath = fullPath + x.path;
-            x.exists   = Directory.Exists( x.fullPath );
+            x.exists   = File.Exists( x.fullPath );
             x.lastMod  = !x.exists ? DateTime.MinValue :
-                                     Directory.GetLastWriteTimeUtc(x.fullPath);
+                                     File.GetLastWriteTimeUtc(x.fullPath);
           }
 
       return true;
