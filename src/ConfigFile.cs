@@ -464,7 +464,7 @@ namespace ConsLib
       if ( folders == null ) return true;
 
       // The list is created only on the first load; later loads add to it, so reloading without
-      // Clear() makes Add throw on a repeated id.
+      // Clear() reports a repeated id.
       if ( folderList == null )
         folderList = new SortedList<string,ConfigPath>( folders.Count,
                                                    StringComparer.CurrentCulture );
@@ -477,6 +477,13 @@ namespace ConsLib
 
         if ( id == null ) {
           Cns.ReportError( "No ID found for folder #" + i.ToString() + "." );
+          return false;
+        }
+
+        // Make sure that none of the folders have the same id (keys):
+        if ( folderList.IndexOfKey( id ) >= 0 ) {
+          Cns.ReportError( "Configuration-file folder id='" + id + "' is used " +
+                         "more than once." );
           return false;
         }
 
@@ -551,6 +558,13 @@ namespace ConsLib
 
         if ( id == null ) {
           Cns.ReportError( "No ID found for file #" + i.ToString() + "." );
+          return false;
+        }
+
+        // Make sure that none of the files have the same id (keys):
+        if ( fileList.IndexOfKey( id ) >= 0 ) {
+          Cns.ReportError( "Configuration-file file id='" + id + "' is used " +
+                         "more than once." );
           return false;
         }
 

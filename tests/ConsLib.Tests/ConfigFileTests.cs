@@ -83,6 +83,8 @@ namespace ConsLib.Tests
     [InlineData( "<c><Strings><string>x</string></Strings></c>", "string #0 has no ID" )]
     [InlineData( "<c><Ints><int>1</int></Ints></c>", "Int #0 has no ID" )]
     [InlineData( "<c><Floats><float>1</float></Floats></c>", "Float #0 has no ID" )]
+    [InlineData( "<c><Folders><folder id='a'/><folder id='a'/></Folders></c>", "folder id='a' is used more than once" )]
+    [InlineData( "<c><Files><file id='a'/><file id='a'/></Files></c>", "file id='a' is used more than once" )]
     [InlineData( "<c><Strings><string id='a'/><string id='a'/></Strings></c>", "string id='a' is used more than once" )]
     [InlineData( "<c><Ints><int id='a'/><int id='a'/></Ints></c>", "int id='a' is used more than once" )]
     [InlineData( "<c><Floats><float id='a'/><float id='a'/></Floats></c>", "float id='a' is used more than once" )]
