@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace ConsLib
@@ -765,10 +766,11 @@ namespace ConsLib
 
         string num = xn.InnerText.Trim();
 
-        // An empty element is stored as 0. double.TryParse uses the current culture, so the
-        // decimal separator depends on the system running the program.
+        // An empty element is stored as 0. The file's numbers use '.' as the decimal separator,
+        // whatever the culture of the system running the program.
         if ( num == null || num.Length<1 ) cf.value = 0;
-        else if ( !double.TryParse( num,out cf.value ) ) {
+        else if ( !double.TryParse( num, NumberStyles.Float | NumberStyles.AllowThousands,
+                                    CultureInfo.InvariantCulture, out cf.value ) ) {
           Cns.ReportError( "Float with id='" + key + "' was not parsable as a " +
                          "floating-point number." );
           return false;

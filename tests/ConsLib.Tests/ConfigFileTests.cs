@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -144,7 +145,15 @@ namespace ConsLib.Tests
 
       Assert.False( cf.getIntByName( "count", out i ) );
       Assert.Equal( "d", cf.getStringByName( "greeting", "d" ) );
-      Assert.True( Run( () => cf.LoadConfigFile( dir + "app.xml", null, null ), out output, out error ) );
+
+      // Loaded where the culture's decimal separator is ',', the file's "2.5" is still 2.5:
+      CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+      comma.NumberFormat.NumberDecimalSeparator = ",";
+      comma.NumberFormat.NumberGroupSeparator = ".";
+      CultureInfo.CurrentCulture = comma;
+      try {
+        Assert.True( Run( () => cf.LoadConfigFile( dir + "app.xml", null, null ), out output, out error ) );
+      } finally { CultureInfo.CurrentCulture = culture; }
 
       Assert.Equal( "Hello", cf.getStringByName( "greeting", "d" ) );
       Assert.Equal( "d", cf.getStringByName( "blank", "d" ) );
