@@ -226,12 +226,12 @@ namespace ConsLib
     {
       // Every flag slot must be filled, because the loops below read fArgs[i] fields with no null
       // check.
-      if ( fArgDefCount > 0 && fArgs.Length > fArgDefCount )
+      if ( fArgs != null && fArgs.Length > fArgDefCount )
       {
         Cns.ReportError("The application did not define all the flag arguments it set up.");
         return false;
       }
-      if ( sArgDefCount > 0 && ( sArgs == null || sArgDefCount < sArgs.Length ) )
+      if ( sArgs != null && sArgDefCount < sArgs.Length )
       {
         Cns.ReportError("The application did not define all the simple arguments it set up.");
         return false;
@@ -336,14 +336,11 @@ namespace ConsLib
       string flag = null;
       string flagContent = null;
 
-      // The flag ends at the first ':', otherwise at the first '=', otherwise at the first space.
-      // So "/o:a=b" gives flag "o" with content "a=b".
-      int idx = arg.IndexOf(':');
-      if ( idx==-1 ) {
-        idx = arg.IndexOf('=');
-        if ( idx==-1 )
-          idx = arg.IndexOf(' ');
-      }
+      // The flag ends at the first ':' or '=', otherwise at the first space. So "/o:a=b" gives
+      // flag "o" with content "a=b", and "/o=C:\x" flag "o" with content "C:\x".
+      int idx = arg.IndexOfAny( new char[] { ':', '=' } );
+      if ( idx==-1 )
+        idx = arg.IndexOf(' ');
 
       if ( idx==-1 )
         flag = arg.Substring(1);
