@@ -421,10 +421,11 @@ namespace ConsLib
 
       // An unrooted root gives fullPath, or path if fullPath is not yet set, as it may not be
       // during loading. A rooted one concatenates recursively, so "a" = "C:\x\" with "b" rooted in
-      // "a" and path "y\" gives "C:\x\y\". A cycle never ends and overflows the stack.
+      // "a" and path "y\" gives "C:\x\y\"; a root missing further up gives null. A cycle never
+      // ends and overflows the stack.
       return root.rootId == null ? ( root.fullPath == null ? root.path :
                                                              root.fullPath ) :
-                                 getRootPath( root.rootId ) + root.path;
+                                 ( getRootPath( root.rootId ) is string r ? r + root.path : null );
     }
 
 
