@@ -103,11 +103,11 @@ namespace ConsLib
       // after one is added; "C:\cfg" and "a.xml" give "C:\cfg\a.xml".
       Cns.endPathWithBackslash( ref cfgFilePath );
 
-      string fileSpec = cfgFileSpec = cfgFilePath + cfgFileName;
+      cfgFileSpec = cfgFilePath + cfgFileName;
 
-      if ( !File.Exists( fileSpec ) ) {
+      if ( !File.Exists( cfgFileSpec ) ) {
         Cns.ReportError( "Cannot find the specified XML configuration file ('" +
-                         fileSpec + "')." );
+                         cfgFileSpec + "')." );
         return false;
       }
 
@@ -117,7 +117,7 @@ namespace ConsLib
 
       // Only XmlException is caught here; other exceptions raised while reading the file reach the
       // caller.
-      try { xd.Load( fileSpec ); } catch ( XmlException exc ) {
+      try { xd.Load( cfgFileSpec ); } catch ( XmlException exc ) {
         Cns.ReportException( "Cannot load the specified XML configuration " +
                              "file ('" + cfgFileName + "');", exc.Message );
         return false;
