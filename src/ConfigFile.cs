@@ -576,7 +576,7 @@ namespace ConsLib
         cp.id   = id;
         // cp.path is still null at this point, so the environment lookup gets no fallback; the
         // inner text is used only when the lookup result is null.
-        cp.envVar = getAttribute( xn, "envVar" );
+        cp.envVar = getAttribute( xn, envVarStr );
         if ( cp.envVar != null )
           cp.path = Cns.getStringEnvironmentVariable( cp.envVar, cp.path );
 
